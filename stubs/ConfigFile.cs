@@ -34,16 +34,17 @@ namespace BepInEx.Configuration
             for (int i = 0; i < lines.Count; i++)
             {
                 string line = lines[i].Trim();
+                int equals = line.IndexOf('=');
                 if (line.StartsWith("[") && line.EndsWith("]"))
                 {
                     current = line.Substring(1, line.Length - 2);
                 }
-                else if (current == section && !line.StartsWith("#") && line.Contains('=')
-                         && line.Substring(0, line.IndexOf('=')).Trim() == key)
+                else if (current == section && !line.StartsWith("#") && equals >= 0
+                         && line.Substring(0, equals).Trim() == key)
                 {
                     try
                     {
-                        return new ConfigEntry<T>((T)converter.ConvertFromInvariantString(line.Substring(line.IndexOf('=') + 1).Trim()));
+                        return new ConfigEntry<T>((T)converter.ConvertFromInvariantString(line.Substring(equals + 1).Trim()));
                     }
                     catch (Exception)
                     {

@@ -132,7 +132,6 @@ namespace VanillaMassacere
                 CardExtensions.CardByName(CardManager.BaseGameCards, "FactoryConduit")?.metaCategories?.Remove(CardMetaCategory.GBCPlayable);
                 CardExtensions.CardByName(CardManager.BaseGameCards, "EnergyRoller")?.metaCategories?.Remove(CardMetaCategory.GBCPlayable);
                 CardExtensions.CardByName(CardManager.BaseGameCards, "Insectodrone")?.metaCategories?.Remove(CardMetaCategory.GBCPlayable);
-                CardExtensions.CardByName(CardManager.BaseGameCards, "FieldMouse")?.metaCategories?.Remove(CardMetaCategory.GBCPlayable);
                 CardExtensions.CardByName(CardManager.BaseGameCards, "Thickbot")?.metaCategories?.Remove(CardMetaCategory.GBCPlayable);
                 CardExtensions.CardByName(CardManager.BaseGameCards, "BoltHound")?.metaCategories?.Remove(CardMetaCategory.GBCPlayable);
                 CardExtensions.CardByName(CardManager.BaseGameCards, "CloserBot")?.metaCategories?.Remove(CardMetaCategory.GBCPlayable);

@@ -78,12 +78,13 @@ namespace Tests
         public void SettingTurnedOffInTheFileKeepsThatFactionsCards()
         {
             Start();
-            File.WriteAllText(settingsFile, File.ReadAllText(settingsFile).Replace("Remove_Undead_Cards = True", "Remove_Undead_Cards = false"));
+            File.WriteAllText(settingsFile, File.ReadAllText(settingsFile).Replace("Remove_Undead_Cards = True", "Remove_Undead_Cards = false").Replace("Remove_Nature_Cards = True", "Remove_Nature_Cards = false"));
 
-            Dictionary<string, CardInfo> cards = Start(("Wolf", Both), ("Zombie", Both));
+            Dictionary<string, CardInfo> cards = Start(("Steambot", Both), ("Zombie", Both), ("FieldMouse", Both));
 
             Assert.Equal(Both, cards["Zombie"].metaCategories);
-            Assert.Equal(new[] { CardMetaCategory.ChoiceNode }, cards["Wolf"].metaCategories);
+            Assert.Equal(Both, cards["FieldMouse"].metaCategories);
+            Assert.Equal(new[] { CardMetaCategory.ChoiceNode }, cards["Steambot"].metaCategories);
         }
 
         [Fact]
